@@ -78,9 +78,7 @@ public class JobTests : Play
     {
         var spawn = Arena();
         Aim(1500, 540);
-        Input.SetButton("Fire1", true);
-        Engine.Step();
-        Input.SetButton("Fire1", false);
+        FireOneFrame();
         var shot = Find<bullet>();
         Engine.Run(1);
         Assert.True(shot != null);
@@ -89,9 +87,7 @@ public class JobTests : Play
         Assert.True(shot == null);
 
         Spawn(spawn.z, 3);
-        Input.SetButton("Fire1", true);
-        Engine.Step();
-        Input.SetButton("Fire1", false);
+        FireOneFrame();
         Engine.Run(0.5f);
         var sound = Find<bulletDeath>();
         Assert.True(Find<bullet>() == null && sound != null);
@@ -126,9 +122,7 @@ public class JobTests : Play
         Arena();
         Engine.Run(0.2f);
         var rest = Camera.main.transform.position;
-        Input.SetButton("Fire1", true);
-        Engine.Step();
-        Input.SetButton("Fire1", false);
+        FireOneFrame();
         var offset = Camera.main.transform.position - rest;
         Assert.True(offset.magnitude > 0 && Math.Abs(offset.x) <= 0.1f && Math.Abs(offset.y) <= 0.1f);
         Engine.Run(0.2f);

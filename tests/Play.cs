@@ -58,5 +58,12 @@ public abstract class Play
         Input.SetAxis("Mouse ScrollWheel", 0);
     }
 
+    protected static void FireOneFrame()
+    {
+        Input.SetButton("Fire1", true);
+        Engine.Step();
+        Input.SetButton("Fire1", false);
+    }
+
     protected static void Aim(float x, float y) => Input.mousePosition = new Vector3(x, y, 0);
 }
