@@ -39,8 +39,8 @@ public class mageAI : MonoBehaviour
             }
             else
             {
-                // m1_bSpeed / 10 is integer division: 0 below 10 and 1 at 10.
-                shoot(target.position - transform.position, spawner.m1_bSpeed / 10, spawner.m2_damage, 1 / spawner.m3_shoSpeed / 10, spawner.m4_multi);
+                // Each wave level adds a tenth of bullet speed; the fire-rate factor is 1 / m3_shoSpeed / 10.
+                shoot(target.position - transform.position, spawner.m1_bSpeed / 10f, spawner.m2_damage, 1f / spawner.m3_shoSpeed / 10, spawner.m4_multi);
 
 
                 // Under 4 units this runs every frame regardless of targetTime, aiming at a point

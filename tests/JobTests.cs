@@ -218,15 +218,17 @@ public class JobTests : Play
     public void SkeletonAI_FiresWithTheWaveModifiersThenClosesIn()
     {
         var spawn = Arena();
-        spawner.m1_bSpeed = 10;
+        spawner.m1_bSpeed = 5;
         spawner.m2_damage = 3;
         var skeleton = Spawn(spawn.sk, 5);
         Engine.Run(0.1f);
         var shot = Find<bullet>();
         Assert.Equal(5 + 3, shot.damage);
-        Assert.Equal(0.6f + 1, shot.speed, 0.001f);
+        Assert.Equal(0.6f + 0.5f, shot.speed, 0.001f);
         Engine.Run(2);
         Assert.True(skeleton.position.x < 4.5f);
+        // Fire-rate factor 1 / 1 / 10: the 1 s cooldown lasts 10 s, then it fires again.
+        Assert.Equal(1, BulletsIn(9));
     }
 
     [Fact]
@@ -239,6 +241,7 @@ public class JobTests : Play
         Assert.Equal(2 + 1, Object.FindObjectsOfType<bullet>().Length);
         Engine.Run(2);
         Assert.True(mage.position.x < 5.5f);
+        Assert.Equal(2 + 1, BulletsIn(14));
     }
 
     [Fact]
@@ -250,6 +253,7 @@ public class JobTests : Play
         Assert.Equal(3, Object.FindObjectsOfType<bullet>().Length);
         Engine.Run(1);
         Assert.True(shadow.position.x > 2.5f);
+        Assert.Equal(3, BulletsIn(19.5f));
     }
 
     [Fact]

@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.SceneManagement;
 using Xunit;
@@ -63,6 +64,20 @@ public abstract class Play
         Input.SetButton("Fire1", true);
         Engine.Step();
         Input.SetButton("Fire1", false);
+    }
+
+    /// <summary>
+    /// Runs the frames and counts the bullets seen in them, so that a gun's volleys can be counted.
+    /// </summary>
+    protected static int BulletsIn(float seconds)
+    {
+        var seen = new HashSet<bullet>();
+        for (float t = 0; t < seconds; t += Time.deltaTime)
+        {
+            Engine.Step();
+            seen.UnionWith(Object.FindObjectsOfType<bullet>());
+        }
+        return seen.Count;
     }
 
     protected static void Aim(float x, float y) => Input.mousePosition = new Vector3(x, y, 0);
