@@ -117,23 +117,23 @@ public class spawner : MonoBehaviour
         KilledText.text = "" + KillCount;
         KilledTextRetrz.text = "" + KillCount;
 
-        // Exactly 10, 30 and 50 kills unlock guns 2, 3 and 4; progress keeps each unlock from
-        // repeating.
-        if(KillCount == 10 && progress < 1)
+        // Reaching 10, 30 and 50 kills unlocks guns 2, 3 and 4, even when two kills land in one
+        // frame; progress keeps each unlock from repeating.
+        if(KillCount >= 10 && progress < 1)
         {
             progress = 1;
             controls.gunHave[1] = true;
             gun2.SetActive(true);
             newGun.Play();
         }
-        else if (KillCount == 30 && progress < 2)
+        else if (KillCount >= 30 && progress < 2)
         {
             progress = 2;
             controls.gunHave[2] = true;
             gun3.SetActive(true);
             newGun.Play();
         }
-        else if (KillCount == 50 && progress < 3)
+        else if (KillCount >= 50 && progress < 3)
         {
             progress = 3;
             controls.gunHave[3] = true;

@@ -47,19 +47,19 @@ public class RuleTests : Play
     }
 
     [Fact]
-    public void GunUnlock_OnlyAtExactlyTheKillCountAndOnce()
+    public void GunUnlock_OnceTheKillCountIsReachedEvenByTwoKillsInAFrame()
     {
         var spawn = Arena();
-        spawner.KillCount = 11;
+        spawner.KillCount = 9;
         Engine.Step();
         Assert.False(controls.gunHave[1]);
-        spawner.KillCount = 10;
+        spawner.KillCount = 11;
         Engine.Step();
         Assert.True(controls.gunHave[1] && spawn.gun2.activeSelf && spawn.newGun.isPlaying);
-        spawner.KillCount = 31;
+        spawner.KillCount = 29;
         Engine.Step();
         Assert.False(controls.gunHave[2]);
-        spawner.KillCount = 30;
+        spawner.KillCount = 31;
         Engine.Step();
         Assert.True(controls.gunHave[2] && spawn.gun3.activeSelf);
         spawner.KillCount = 10;
