@@ -40,7 +40,7 @@ public class controls : MonoBehaviour
     /// </summary>
     public static bool[] gunHave = new bool[4] { true, false, false, false };
 
-    private float speedMOOO = 1;
+    private float speedModif = 1;
 
     private void Start()
     {
@@ -53,9 +53,9 @@ public class controls : MonoBehaviour
     private void Update()
     {
         getInputMoveDirection(ref moveDirection);
-        // setGun sets speedMOOO to gunEquiped + 1 and movement divides by it: gun 0 moves at full
+        // setGun sets speedModif to gunEquiped + 1 and movement divides by it: gun 0 moves at full
         // speed, gun 3 at a quarter.
-        moveClass.moveInDirection(moveDirection, speedMOOO);
+        moveClass.moveInDirection(moveDirection, speedModif);
 
         flip();
         animClass.setAnim(moveDirection);
@@ -113,7 +113,7 @@ public class controls : MonoBehaviour
         }
 
         transform.GetChild(gunEquiped).gameObject.SetActive(true);
-        speedMOOO = gunEquiped + 1;
+        speedModif = gunEquiped + 1;
 
 
 
