@@ -1,6 +1,6 @@
 // Stand-in for the Unity engine's modules, not the engine itself: time, screen, input, camera, 2D
-// physics, animator, audio, sprites and the application, as ../shared/PLAN.md describes. Input has
-// setters of its own so that the host can feed it.
+// physics, animator, audio, sprites and the application. Input has setters of its own so that the
+// host can feed it.
 using System;
 using System.Collections.Generic;
 using System.Linq;

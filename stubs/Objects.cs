@@ -1,5 +1,5 @@
 // Stand-in for the Unity engine, not the engine itself: its object model (objects, components,
-// transforms, behaviours) and the frame loop that runs them, as ../shared/PLAN.md describes.
+// transforms, behaviours) and the frame loop that runs them.
 using System;
 using System.Collections;
 using System.Collections.Generic;

@@ -7,7 +7,7 @@ using Xunit;
 using Object = UnityEngine.Object;
 
 /// <summary>
-/// One test a job of ../shared/PLAN.md, through the scenes as the example builds them.
+/// One test a job of the game, through the scenes as the example builds them.
 /// </summary>
 public class JobTests : Play
 {
